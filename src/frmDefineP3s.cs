@@ -19,15 +19,15 @@ namespace P3Tools
 	/// </summary>
 	public class frmDefineP3s : System.Windows.Forms.Form
 	{
-		private Button btnExit;
+		private System.Windows.Forms.Button btnExit;
 		private Label label2;
 		private Label label1;
 		private GroupBox groupBox1;
 		private ComboBox cboOutDevices;
-		private Button btnRemove;
+		private System.Windows.Forms.Button btnRemove;
 		private Label label3;
 		private Grid grdDefs;
-		private Button btnAdd;
+		private System.Windows.Forms.Button btnAdd;
 		private ComboBox cboInDevices;
 		private TextBox txtP3Name;
 		private ArrayList m_InNames = new ArrayList();

@@ -213,7 +213,7 @@ namespace P3Tools.Misc
 		{
 			//get the current executable
 			string strEXEPath = "";
-			strEXEPath = Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", "");
+			strEXEPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath) + Path.DirectorySeparatorChar;
 			strEXEPath = strEXEPath.Replace(Assembly.GetEntryAssembly().GetName().Name + ".exe", "");
 			return strEXEPath;
 		}

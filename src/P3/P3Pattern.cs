@@ -54,7 +54,7 @@ namespace P3Tools.P3
 		#region Constructor(s)
 
 		public P3Pattern(P3Seq p_P3Seq, int p_PBank, int p_PTrack, int p_PPattern)
-			: base(p_P3Seq, Consts.TypeIdEnum.Pattern, p_PBank, p_PTrack, p_PPattern)
+			: base(p_P3Seq, INTERNAL_ITEM_TYPE, p_PBank, p_PTrack, p_PPattern)
 		{
 		}
 
