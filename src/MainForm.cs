@@ -1988,19 +1988,19 @@ namespace P3Tools
 						}
 						break;
 					}
-					// item may be null here when nothing is selected.
+					// With nothing selected there is nowhere to paste a track or bank.
 					case Consts.CopyTypeEnum.Track:
 					{
-						if (m_Selected.P3 != m_CopyP3
-							|| item.PBank != m_CopyBank
-							|| item.PTrack != m_CopyTrack)
+						if (item != null && (m_Selected.P3 != m_CopyP3
+							|| item.UBank != m_CopyBank
+							|| item.UTrack != m_CopyTrack))
 							mnuPasteTrack.Enabled = true;
 						break;
 					}
 					case Consts.CopyTypeEnum.Bank:
 					{
-						if (m_Selected.P3 != m_CopyP3
-							|| item.PBank != m_CopyBank)
+						if (item != null && (m_Selected.P3 != m_CopyP3
+							|| item.UBank != m_CopyBank))
 							mnuPasteBank.Enabled = true;
 						break;
 					}
@@ -2168,8 +2168,8 @@ namespace P3Tools
 			{
 				m_CopyType = Consts.CopyTypeEnum.Track;
 				m_CopyP3 = m_Selected.P3;
-				m_CopyBank = item.PBank;
-				m_CopyTrack = item.PTrack;
+				m_CopyBank = item.UBank;
+				m_CopyTrack = item.UTrack;
 				m_CopyPattern = item.PPattern;
 				m_CopyList = GetSelectedTrackList();
 			}
@@ -2185,8 +2185,8 @@ namespace P3Tools
 			{
 				m_CopyType = Consts.CopyTypeEnum.Bank;
 				m_CopyP3 = m_Selected.P3;
-				m_CopyBank = item.PBank;
-				m_CopyTrack = item.PTrack;
+				m_CopyBank = item.UBank;
+				m_CopyTrack = item.UTrack;
 				m_CopyPattern = item.PPattern;
 				m_CopyList = GetSelectedBankList();
 			}
@@ -2259,8 +2259,8 @@ namespace P3Tools
 			{
 				m_CopyType = Consts.CopyTypeEnum.Track;
 				m_CopyP3 = m_Selected.P3;
-				m_CopyBank = item.PBank;
-				m_CopyTrack = item.PTrack;
+				m_CopyBank = item.UBank;
+				m_CopyTrack = item.UTrack;
 				m_CopyPattern = item.PPattern;
 				m_CopyList = GetSelectedTrackList();
 
@@ -2278,6 +2278,8 @@ namespace P3Tools
 						{
 							foreach (P3Pattern p in m_CopyList)
 							{
+								if (p.DataSysEx == null)
+									continue;
 								p.SetAllStepsToNote(frm.Note);
 								p.SetAllStepsToVelocity(frm.Velocity);
 								p.ClearAllTies();
@@ -2537,10 +2539,10 @@ namespace P3Tools
 
 					foreach (P3BasicItem i in l)
 					{
+						if (i.DataSysEx == null)
+							continue;
 						byte[] b = MidiUtilities.SysExAsBytes(i.DataSysEx);
-						// This writes to sveFileSelect.FileName rather than filename, so the two
-						// match only for files chosen in the dialog.
-						Utilities.AppendByteArrayToFile(sveFileSelect.FileName, b);
+						Utilities.AppendByteArrayToFile(filename, b);
 						m_XferCount++;
 					}
 					DisplayComplete();
@@ -2766,7 +2768,7 @@ namespace P3Tools
 
 					for (int i=0; i<12; i++)
 						Utilities.AppendStringToSP3File(
-							this.sveFileSelect.FileName, m_Selected.P3.GetBankFTS().GetBankName(i));
+							filename, m_Selected.P3.GetBankFTS().GetBankName(i));
 
 					ArrayList l = GetAllList(false);
 
@@ -2774,7 +2776,7 @@ namespace P3Tools
 
 					foreach (P3BasicItem i in l)
 					{
-						Utilities.AppendP3BasicItemToSP3File(this.sveFileSelect.FileName, i);
+						Utilities.AppendP3BasicItemToSP3File(filename, i);
 						m_XferCount++;
 					}
 					DisplayComplete();
@@ -3363,11 +3365,9 @@ namespace P3Tools
 			else if (File.Exists("Reset.sp3"))
 			{
 				m_Selected = m_P3Top;
-				// Reset.sp3 goes through LoadSyx, which splits the file as a SysEx stream rather
-				// than reading SP3 text.
-				LoadSyx("Reset.sp3");
+				LoadSP3("Reset.sp3");
 				m_Selected = m_P3Bottom;
-				LoadSyx("Reset.sp3");
+				LoadSP3("Reset.sp3");
 			}
 			else if (File.Exists("Reset.syx"))
 			{

@@ -716,31 +716,25 @@ namespace P3Tools
 			Close();
 		}
 		void ChkAuxACheckedChanged(object sender, EventArgs e) {
-			// The event flag is written to the pattern as soon as the box is toggled, not only on
-			// save. The combo is then refilled, because controller numbers and event Ids are
-			// different lists.
-			m_Pattern.AuxAIsEvent = chkAuxA.Checked;			
+			// The combo is refilled, because controller numbers and event Ids are different lists.
 			if (!chkAuxA.Checked)
 				ScreenUtilities.FillCombo(cboAuxA, ScreenUtilities.Instance.MidiCtrlValuesDescriptionList, (int)m_Pattern.AuxAValue);
 			else
 				SetAuxEvents(cboAuxA, m_Pattern.AuxAValue);
 		}
 		void ChkAuxBCheckedChanged(object sender, EventArgs e) {
-			m_Pattern.AuxBIsEvent = chkAuxB.Checked;			
 			if (!chkAuxB.Checked)
 				ScreenUtilities.FillCombo(cboAuxB, ScreenUtilities.Instance.MidiCtrlValuesDescriptionList, (int)m_Pattern.AuxBValue);
 			else
 				SetAuxEvents(cboAuxB, m_Pattern.AuxBValue);
 		}
 		void ChkAuxCCheckedChanged(object sender, EventArgs e) {
-			m_Pattern.AuxCIsEvent = chkAuxC.Checked;			
 			if (!chkAuxC.Checked)
 				ScreenUtilities.FillCombo(cboAuxC, ScreenUtilities.Instance.MidiCtrlValuesDescriptionList, (int)m_Pattern.AuxCValue);
 			else
 				SetAuxEvents(cboAuxC, m_Pattern.AuxCValue);
 		}
 		void ChkAuxDCheckedChanged(object sender, EventArgs e) {
-			m_Pattern.AuxDIsEvent = chkAuxD.Checked;			
 			if (!chkAuxD.Checked)
 				ScreenUtilities.FillCombo(cboAuxD, ScreenUtilities.Instance.MidiCtrlValuesDescriptionList, (int)m_Pattern.AuxDValue);
 			else
@@ -854,15 +848,15 @@ namespace P3Tools
 			m_Pattern.Name = txtName.Text;
 
 			m_Pattern.Timebase = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboTimebase);
-			m_Pattern.Timebase = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboDirection);
-			m_Pattern.Timebase = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboLaststep);
+			m_Pattern.Direction = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboDirection);
+			m_Pattern.LastStep = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboLaststep);
 
 			m_Pattern.ResetOnPatternSelect = chkResetOnPatternSelect.Checked;
 			m_Pattern.AuxDAccDisconnect = chkAuxDAccDisconnect.Checked;
 
 			m_Pattern.AuxAIsEvent = chkAuxA.Checked;
 			if (!chkAuxA.Checked)
-				m_Pattern.AuxAValue = (byte)cboAuxA.SelectedIndex;
+				m_Pattern.AuxAValue = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboAuxA);
 			else {
 				// In event mode the items are P3AuxEvent objects and the Id is stored, not the
 				// index, because the list is sorted.
@@ -871,21 +865,21 @@ namespace P3Tools
 			}
 			m_Pattern.AuxBIsEvent = chkAuxB.Checked;
 			if (!chkAuxB.Checked)
-				m_Pattern.AuxBValue = (byte)cboAuxB.SelectedIndex;
+				m_Pattern.AuxBValue = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboAuxB);
 			else {
 				P3AuxEvent b = (P3AuxEvent)cboAuxB.Items[cboAuxB.SelectedIndex];
 				m_Pattern.AuxBValue = b.Id;
 			}
 			m_Pattern.AuxCIsEvent = chkAuxC.Checked;
 			if (!chkAuxC.Checked)
-				m_Pattern.AuxCValue = (byte)cboAuxC.SelectedIndex;
+				m_Pattern.AuxCValue = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboAuxC);
 			else {
 				P3AuxEvent c = (P3AuxEvent)cboAuxC.Items[cboAuxC.SelectedIndex];
 				m_Pattern.AuxCValue = c.Id;
 			}
 			m_Pattern.AuxDIsEvent = chkAuxD.Checked;
 			if (!chkAuxD.Checked)
-				m_Pattern.AuxDValue = (byte)cboAuxD.SelectedIndex;
+				m_Pattern.AuxDValue = (byte)ScreenUtilities.GetSelectedComboItemAsInt(cboAuxD);
 			else {
 				P3AuxEvent d = (P3AuxEvent)cboAuxD.Items[cboAuxD.SelectedIndex];
 				m_Pattern.AuxDValue = d.Id;
@@ -896,6 +890,9 @@ namespace P3Tools
 			m_Pattern.NoteAccLimitBehave = (P3Pattern.LimitBehaviour)ScreenUtilities.GetSelectedComboItemAsInt(cboLimitBehaveNote);
 			m_Pattern.VelocityAccLimitBehave = (P3Pattern.LimitBehaviour)ScreenUtilities.GetSelectedComboItemAsInt(cboLimitBehaveVelocity);
 			m_Pattern.AuxDAccLimitBehave = (P3Pattern.LimitBehaviour)ScreenUtilities.GetSelectedComboItemAsInt(cboLimitBehaveAuxD);
+			m_Pattern.NoteAccResultBehave = (P3Pattern.ResultBehaviour)ScreenUtilities.GetSelectedComboItemAsInt(cboResultBehaveNote);
+			m_Pattern.VelocityAccResultBehave = (P3Pattern.ResultBehaviour)ScreenUtilities.GetSelectedComboItemAsInt(cboResultBehaveVelocity);
+			m_Pattern.AuxDAccResultBehave = (P3Pattern.ResultBehaviour)ScreenUtilities.GetSelectedComboItemAsInt(cboResultBehaveAuxD);
 		}
 		void SetAuxEvents(ComboBox p_ComboBox, byte EventValue) {
 			p_ComboBox.Items.Clear();

@@ -193,6 +193,15 @@ namespace P3Tools.P3
 		{
 			if (p_ItemToCopy.DecodedDataBytes != null)
 			{
+				// A slot without a packet of its own takes the copied packet under its own type
+				// and id bytes, those of its request with the request offset taken off the type.
+				if (m_SysExAsBytes == null)
+				{
+					byte[] packet = MidiUtilities.SysExAsBytes(p_ItemToCopy.DataSysEx);
+					ArrayFuncs.CopyArrayBytes(MidiUtilities.SysExAsBytes(RqstSysEx), 7, ref packet, 7, 1 + IdLength);
+					packet[7] -= 0x20;
+					DataSysEx = MidiUtilities.BytesAsSysEx(packet);
+				}
 				DecodedDataBytes = p_ItemToCopy.DecodedDataBytes;
 				// copy name in pattern/track/playlist ops
 				Name = p_ItemToCopy.Name;

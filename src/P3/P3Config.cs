@@ -299,7 +299,7 @@ namespace P3Tools.P3
 
 		public bool TxMidiClock
 		{
-			get { return Utilities.BitsInByteAreSet(DecodedDataBytes[DLOS_MIDI_CLOCK], 0x02); }
+			get { return Utilities.BitsInByteAreSet(DecodedDataBytes[DLOS_MIDI_CLOCK], 0x01); }
 			set
 			{
 				if( value == true )

@@ -672,7 +672,7 @@ namespace P3Tools.P3
                 if (TxedType == RxedType + 32) //only downloads match such a pair
                 {
                     // if so, does the data match or does it not need to match (i.e. Track-Sync-Waiting type situation)
-                    Match = NumHdrBytesOfDataToMatch > 0 | ArrayFuncs.ArrayBytesAreEqual(TxedSysEx, RxedSysEx, 8, NumHdrBytesOfDataToMatch);
+                    Match = NumHdrBytesOfDataToMatch == 0 || ArrayFuncs.ArrayBytesAreEqual(TxedSysEx, RxedSysEx, 8, NumHdrBytesOfDataToMatch);
 					if (Match)
 						Match = P3CsumIsOK(p_SysExRxed);
                 }
