@@ -84,6 +84,15 @@ namespace P3Tools.Tests
 			Form.EndInvoke(p_Result);
 		}
 
+		/// <summary>Waits for a message box over the window, closes it and gives its title.</summary>
+		public string CloseMessageBox(int p_Msecs = 10000)
+		{
+			Form box = WaitForm(typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic) ?? typeof(Form), p_Msecs);
+			string title = Run(() => box.Text);
+			Run(() => box.Close());
+			return title;
+		}
+
 		public static Form WaitForm(Type p_Type, int p_Msecs = 10000)
 		{
 			DateTime until = DateTime.Now.AddMilliseconds(p_Msecs);
