@@ -272,6 +272,10 @@ namespace P3Tools.Tests
 			catch (ObjectDisposedException)
 			{
 			}
+			catch (InvalidOperationException)
+			{
+				// the window is closed already (Exit)
+			}
 			m_Thread.Join(10000);
 			Environment.CurrentDirectory = Path.GetTempPath();
 			try
