@@ -1898,13 +1898,15 @@ namespace P3Tools
 				// Called with true, the same flag CopyAll and PasteAll use.
 				ArrayList allList = GetAllList(true);
 
+				if (itemList.Count > 0)
+					mnuNameBank.Enabled = true;
+
 				if (itemList.Count > 0 && this.cboP3Top.Items.Count > 0)
 				{
 					mnuRequestItem.Enabled = true;
 					mnuRequestTrack.Enabled = true;
 					mnuRequestBank.Enabled = true;
 					mnuRequestConfig.Enabled = true;
-					mnuNameBank.Enabled = true;
 				}
 
 				if (m_Selected != null)
@@ -2089,11 +2091,15 @@ namespace P3Tools
 		}
 
 		/// <summary>
-		/// Paste All can change the bank layout, so the mode is reapplied and the grid rebuilt.
+		/// The copied bank layout is taken first, so the user numbers of both sides line up; the
+		/// mode is reapplied and the grid rebuilt after the paste.
 		/// </summary>
 		private void PasteAll()
 		{
-			this.PasteList(m_CopyList, GetAllList(true));
+			m_Selected.P3.BankMode = m_CopyP3.BankMode;
+			ArrayList pasteList = GetAllList(true);
+			RenderP3Items(m_Selected);
+			this.PasteList(m_CopyList, pasteList);
 			MainFormRenderUtils.SetCurrentMode(m_Selected);
 			RenderP3Items(m_Selected);
 			MainFormRenderUtils.SetRowTitles(m_Selected);
