@@ -1898,15 +1898,13 @@ namespace P3Tools
 				// Called with true, the same flag CopyAll and PasteAll use.
 				ArrayList allList = GetAllList(true);
 
-				if (itemList.Count > 0)
-					mnuNameBank.Enabled = true;
-
 				if (itemList.Count > 0 && this.cboP3Top.Items.Count > 0)
 				{
 					mnuRequestItem.Enabled = true;
 					mnuRequestTrack.Enabled = true;
 					mnuRequestBank.Enabled = true;
 					mnuRequestConfig.Enabled = true;
+					mnuNameBank.Enabled = true;
 				}
 
 				if (m_Selected != null)

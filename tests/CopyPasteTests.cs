@@ -17,12 +17,12 @@ namespace P3Tools.Tests
 		/// 0/0/0 "Kick", 0/0/1 "Snare", 0/1/0 "Hat", 1/0/4 "Bass" (user bank 4 in 12x4) and part/playlist 0
 		/// "Verse". Banks, tracks and patterns below count from 0.
 		/// </summary>
-		private static AppDriver Start()
+		private static AppDriver Start(string p_AppSettings = "")
 		{
 			return new AppDriver(p_Dir => AppDriver.WriteSp3(Path.Combine(p_Dir, "Default.sp3"), null,
 				"", AppDriver.Config(1), "", AppDriver.BankFTS(6), "Kick", AppDriver.Pattern(0, 0, 0, 2),
 				"Snare", AppDriver.Pattern(0, 0, 1, 3), "Hat", AppDriver.Pattern(0, 1, 0, 4),
-				"Bass", AppDriver.Pattern(1, 0, 4, 7), "Verse", AppDriver.PartPlaylist(0, 8)));
+				"Bass", AppDriver.Pattern(1, 0, 4, 7), "Verse", AppDriver.PartPlaylist(0, 8)), p_AppSettings);
 		}
 
 		/// <summary>The pattern of this user bank, track and pattern in the set's current mode.</summary>
@@ -215,7 +215,8 @@ namespace P3Tools.Tests
 		[Fact]
 		public void NameItemAndBankShowTheNamesAndSaveSp3KeepsThem()
 		{
-			using (AppDriver app = Start())
+			// Name > Bank is offered where a P3 is defined.
+			using (AppDriver app = Start(AppDriver.STANDIN_P3))
 			{
 				P3ControlSet bottom = app.Bottom;
 				P3Pattern hat = Pat(bottom, 0, 1, 0);
