@@ -46,6 +46,14 @@ namespace P3Tools.Tests
 			// The window is loaded once its Load handler has started the display timer.
 			while (!Run(() => Part<System.Windows.Forms.Timer>("tmrTimer").Enabled))
 				Thread.Sleep(50);
+			// File dialogs start in the working folder, not in the folder Mono's shared settings
+			// (~/.mono/mwf_config) last remembered, which may be gone and then gives an error box.
+			Run(() =>
+			{
+				foreach (FieldInfo f in typeof(MainForm).GetFields(ANY))
+					if (typeof(FileDialog).IsAssignableFrom(f.FieldType))
+						((FileDialog)f.GetValue(Form)).InitialDirectory = Dir;
+			});
 		}
 
 		public static void WriteConfig(string p_AppSettings)
@@ -91,6 +99,18 @@ namespace P3Tools.Tests
 			string title = Run(() => box.Text);
 			Run(() => box.Close());
 			return title;
+		}
+
+		/// <summary>Waits for the file dialog over the window, enters p_File as its file name and clicks its Open/Save button.</summary>
+		public void ChooseFile(string p_File, int p_Msecs = 10000)
+		{
+			Form box = WaitForm(typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), p_Msecs);
+			Run(() =>
+			{
+				object dialog = Get(box, "owner");
+				((Control)Get(dialog, "fileNameComboBox")).Text = p_File;
+				((Button)Get(dialog, "openSaveButton")).PerformClick();
+			});
 		}
 
 		public static Form WaitForm(Type p_Type, int p_Msecs = 10000)
