@@ -189,6 +189,15 @@ namespace P3Tools.Tests
 				return true;
 			});
 		}
+
+		/// <summary>As Menu, for an item that opens a modal dialog: clicks it with Begin; null if it is disabled.</summary>
+		public IAsyncResult BeginMenu(string p_Item)
+		{
+			MenuItem item = Part<MenuItem>(p_Item);
+			if (!Run(() => { Invoke(Part<ContextMenu>("mnuP3Menu"), "OnPopup", EventArgs.Empty); return item.Enabled; }))
+				return null;
+			return Begin(() => item.PerformClick());
+		}
 		#endregion
 
 		#region P3 packets
