@@ -2492,7 +2492,7 @@ namespace P3Tools
 					r = this.sveFileSelect.ShowDialog();
 					if (r == DialogResult.OK)
 					{
-						string[] a = this.sveFileSelect.FileName.Split('\\');
+						string[] a = this.sveFileSelect.FileName.Split('\\', '/');
 						// Reset.syx and Reset.sp3 are refused as names because LoadDefaultPatterns
 						// falls back to them at startup.
 						if (a[a.Length-1].ToLower() == "Reset.syx".ToLower())
@@ -2728,7 +2728,7 @@ namespace P3Tools
 					r = this.sveFileSelect.ShowDialog();
 					if (r == DialogResult.OK)
 					{
-						string[] a = this.sveFileSelect.FileName.Split('\\');
+						string[] a = this.sveFileSelect.FileName.Split('\\', '/');
 						if (a[a.Length-1].ToLower() == "Reset.sp3".ToLower())
 						{
 							MessageBox.Show("The filename Reset.SP3 is reserved.","Error",MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);

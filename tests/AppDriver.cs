@@ -93,6 +93,27 @@ namespace P3Tools.Tests
 			return title;
 		}
 
+		/// <summary>Waits for the window's file dialog (field name) to show, types p_File in it and clicks Open/Save.</summary>
+		public void ChooseFile(string p_Dialog, string p_File, int p_Msecs = 10000)
+		{
+			FileDialog dialog = Part<FileDialog>(p_Dialog);
+			DateTime until = DateTime.Now.AddMilliseconds(p_Msecs);
+			while (!Run(() => Get(dialog, "form") is Form && ((Form)Get(dialog, "form")).Visible))
+			{
+				if (DateTime.Now > until)
+					throw new TimeoutException("no " + p_Dialog + " was shown");
+				Thread.Sleep(50);
+			}
+			Run(() =>
+			{
+				// Mono's dialog opens in the folder it last used, which may be gone: go to the file's folder.
+				Invoke(Get(dialog, "mwfFileView"), "ChangeDirectory", null, Path.GetDirectoryName(p_File));
+				((ComboBox)Get(dialog, "fileNameComboBox")).Text = Path.GetFileName(p_File);
+			});
+			// Not waited for: Open/Save may show a message box.
+			Begin(() => ((Button)Get(dialog, "openSaveButton")).PerformClick());
+		}
+
 		public static Form WaitForm(Type p_Type, int p_Msecs = 10000)
 		{
 			DateTime until = DateTime.Now.AddMilliseconds(p_Msecs);
