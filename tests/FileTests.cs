@@ -62,7 +62,8 @@ namespace P3Tools.Tests
 		private static void Call(AppDriver p_App, string p_Method, params object[] p_Args)
 		{
 			IAsyncResult ar = p_App.Begin(() => p_App.Call(p_Method, p_Args));
-			Assert.True(ar.AsyncWaitHandle.WaitOne(10000), p_Method + " did not return (message box?)");
+			if (!ar.AsyncWaitHandle.WaitOne(10000))
+				Assert.Fail(p_Method + " showed a message box: " + p_App.CloseMessageBox());
 			p_App.End(ar);
 		}
 
@@ -161,10 +162,8 @@ namespace P3Tools.Tests
 			using (AppDriver app = new AppDriver())
 			{
 				string src = Path.Combine(app.Dir, "new.sp3");
-				AppDriver.WriteSp3(src, BANKS, "Kick", AppDriver.Pattern(1, 2, 3, 1));
-				string[] lines = File.ReadAllLines(src);
-				lines[0] = "Evvalio P3 Data file,1.02,DO NOT EDIT";
-				File.WriteAllLines(src, lines);
+				// Items as version 1.00 lays them out (no bank names), under another version.
+				File.WriteAllLines(src, new string[] { "Evvalio P3 Data file,1.02,DO NOT EDIT", "Kick", AppDriver.Hex(AppDriver.Pattern(1, 2, 3, 1)) });
 
 				app.Click(app.Top, FirstPattern(app.Top));
 				IAsyncResult ar = app.Begin(() => app.Call("LoadSP3", src));
