@@ -29,7 +29,7 @@ namespace P3Tools.Tests
 		{
 			p_App.Click(p_Set, p_Item);
 			IAsyncResult ar = p_App.Begin(() => p_App.Menu("mnuLoadSp3"));
-			p_App.ChooseFile(p_File);
+			p_App.ChooseFile("opnFileSelect", p_File);
 			p_App.End(ar);
 		}
 
@@ -143,7 +143,7 @@ namespace P3Tools.Tests
 				foreach (string file in new string[] { "fw.syx", "fw.mid" })
 				{
 					IAsyncResult ar = app.Begin(() => app.Menu("mnuFirmwareUpload"));
-					app.ChooseFile(Path.Combine(app.Dir, file));
+					app.ChooseFile("opnFileSelect", Path.Combine(app.Dir, file));
 					app.End(ar);
 					string count = file == "fw.syx" ? "0003" : "0002";
 					Assert.Equal(new string[] { "Firmware upload ...", count + " of " + count + ". 0000 retries", "COMPLETE" }, Lcd(app));
