@@ -264,7 +264,7 @@ namespace P3Tools.Tests
 
 		public static SysExMessage PartPlaylist(int p_Id, int p_Seed)
 		{
-			return Packet(0x02, new byte[] { (byte)p_Id }, Data(14, p_Seed));
+			return Packet(0x02, new byte[] { (byte)p_Id }, Data(147, p_Seed));
 		}
 
 		public static SysExMessage BankFTS(int p_Seed)
