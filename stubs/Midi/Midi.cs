@@ -102,6 +102,18 @@ namespace Multimedia.Midi
 	#region InputDevice
 
 	/// <summary>
+	/// Each side has its ports 0 to DeviceCount - 1; any other number throws, as a missing port does.
+	/// </summary>
+	internal static class Ports
+	{
+		public static void Check(int p_DeviceId, int p_DeviceCount, string p_Kind)
+		{
+			if (p_DeviceId < 0 || p_DeviceId >= p_DeviceCount)
+				throw new ArgumentOutOfRangeException("p_DeviceId", "No such MIDI " + p_Kind + " port.");
+		}
+	}
+
+	/// <summary>
 	/// Port 0 is the only input. Replies of the stand-in P3 arrive on its delivery thread while
 	/// the port is open and started.
 	/// </summary>
@@ -131,8 +143,7 @@ namespace Multimedia.Midi
 
 		public static MidiInCaps GetCapabilities(int p_DeviceId)
 		{
-			if (p_DeviceId < 0 || p_DeviceId >= DeviceCount)
-				throw new ArgumentOutOfRangeException("p_DeviceId", "No such MIDI input port.");
+			Ports.Check(p_DeviceId, DeviceCount, "input");
 			MidiInCaps caps = new MidiInCaps();
 			caps.name = Encoding.ASCII.GetBytes(PORT_NAME);
 			return caps;
@@ -140,8 +151,7 @@ namespace Multimedia.Midi
 
 		public void Open(int p_DeviceId)
 		{
-			if (p_DeviceId < 0 || p_DeviceId >= DeviceCount)
-				throw new ArgumentOutOfRangeException("p_DeviceId", "No such MIDI input port.");
+			Ports.Check(p_DeviceId, DeviceCount, "input");
 			m_IsOpen = true;
 		}
 
@@ -217,8 +227,7 @@ namespace Multimedia.Midi
 
 		public static MidiOutCaps GetCapabilities(int p_DeviceId)
 		{
-			if (p_DeviceId < 0 || p_DeviceId >= DeviceCount)
-				throw new ArgumentOutOfRangeException("p_DeviceId", "No such MIDI output port.");
+			Ports.Check(p_DeviceId, DeviceCount, "output");
 			MidiOutCaps caps = new MidiOutCaps();
 			caps.name = Encoding.ASCII.GetBytes(PORT_NAME);
 			return caps;
@@ -226,8 +235,7 @@ namespace Multimedia.Midi
 
 		public void Open(int p_DeviceId)
 		{
-			if (p_DeviceId < 0 || p_DeviceId >= DeviceCount)
-				throw new ArgumentOutOfRangeException("p_DeviceId", "No such MIDI output port.");
+			Ports.Check(p_DeviceId, DeviceCount, "output");
 			m_IsOpen = true;
 		}
 
