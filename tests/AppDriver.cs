@@ -30,6 +30,16 @@ namespace P3Tools.Tests
 		/// p_Prepare writes the working folder's files; p_AppSettings is the inside of the
 		/// config's appSettings node.
 		/// </summary>
+		/// <summary>
+		/// Every test starts the program anew, on a UI thread of its own, in this one process. Mono
+		/// keeps one X input method context table for all of them, and creating a context for a later
+		/// thread's window crashed the whole run inside Xlib (XCreateIC): the tests use no input method.
+		/// </summary>
+		static AppDriver()
+		{
+			Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
+		}
+
 		public AppDriver(Action<string> p_Prepare = null, string p_AppSettings = "")
 		{
 			Dir = Path.Combine(Path.GetTempPath(), "p3t-" + Guid.NewGuid().ToString("N"));

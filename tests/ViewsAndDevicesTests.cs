@@ -185,8 +185,11 @@ namespace P3Tools.Tests
 		{
 			using (AppDriver app = StartWithKick())
 			{
-				Assert.Throws<ArgumentOutOfRangeException>(() => new MidiDeviceDialog(1, 0));
-				Assert.Throws<ArgumentOutOfRangeException>(() => new MidiDeviceDialog(0, -1));
+				app.Run(() =>
+				{
+					Assert.Throws<ArgumentOutOfRangeException>(() => new MidiDeviceDialog(1, 0));
+					Assert.Throws<ArgumentOutOfRangeException>(() => new MidiDeviceDialog(0, -1));
+				});
 				MidiDeviceDialog dlg = null;
 				DialogResult result = DialogResult.None;
 				IAsyncResult ar = app.Begin(() => { dlg = new MidiDeviceDialog(0, 0); result = dlg.ShowDialog(); });
