@@ -276,25 +276,22 @@ namespace SourceGrid2
 			if (p_Cell.Column >= m_FixedColumns)
 			{
 				int l_FixedW = m_Columns.Start(m_FixedColumns);
-				int l_Left = m_Columns.Start(p_Cell.Column) - l_FixedW;
-				int l_View = m_Panel.Width - l_FixedW;
-				int l_Width = m_Columns[p_Cell.Column].Width;
-				if (l_Left < ScrollX)
-					SetScroll(m_HScroll, l_Left);
-				else if (l_Left + l_Width > ScrollX + l_View)
-					SetScroll(m_HScroll, l_Left + l_Width - l_View);
+				ScrollInto(m_HScroll, ScrollX, m_Columns.Start(p_Cell.Column) - l_FixedW, m_Columns[p_Cell.Column].Width, m_Panel.Width - l_FixedW);
 			}
 			if (p_Cell.Row >= m_FixedRows)
 			{
 				int l_FixedH = m_Rows.Start(m_FixedRows);
-				int l_Top = m_Rows.Start(p_Cell.Row) - l_FixedH;
-				int l_View = m_Panel.Height - l_FixedH;
-				int l_Height = GetCellRectangle(p_Cell).Height;
-				if (l_Top < ScrollY)
-					SetScroll(m_VScroll, l_Top);
-				else if (l_Top + l_Height > ScrollY + l_View)
-					SetScroll(m_VScroll, l_Top + l_Height - l_View);
+				ScrollInto(m_VScroll, ScrollY, m_Rows.Start(p_Cell.Row) - l_FixedH, GetCellRectangle(p_Cell).Height, m_Panel.Height - l_FixedH);
 			}
+		}
+
+		/// <summary>Scrolls the bar the least needed to show p_Size from p_Start (scrolled coordinates) in a view of p_View.</summary>
+		private void ScrollInto(ScrollBar p_Bar, int p_Scroll, int p_Start, int p_Size, int p_View)
+		{
+			if (p_Start < p_Scroll)
+				SetScroll(p_Bar, p_Start);
+			else if (p_Start + p_Size > p_Scroll + p_View)
+				SetScroll(p_Bar, p_Start + p_Size - p_View);
 		}
 
 		/// <summary>Index of the row or column under a panel coordinate, or -1.</summary>

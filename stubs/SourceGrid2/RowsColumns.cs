@@ -44,6 +44,7 @@ namespace SourceGrid2
 					l_Cell.Attach(m_Grid, p_Index, l_Cell.Column);
 		}
 
+		/// <summary>Cells past the new count leave the grid; 0 empties the row before it is taken out.</summary>
 		internal void SetColumns(int p_Columns)
 		{
 			for (int c = p_Columns; c < m_Cells.Length; c++)
@@ -80,9 +81,7 @@ namespace SourceGrid2
 		public void Remove(int p_Index)
 		{
 			m_Grid.ScrollablePanel.EndEdit(false);
-			foreach (Cell l_Cell in m_Rows[p_Index].CellArray)
-				if (l_Cell != null)
-					l_Cell.Detach();
+			m_Rows[p_Index].SetColumns(0);
 			m_Rows.RemoveAt(p_Index);
 			for (int i = p_Index; i < m_Rows.Count; i++)
 				m_Rows[i].SetIndex(i);
@@ -103,9 +102,7 @@ namespace SourceGrid2
 		{
 			while (m_Rows.Count > p_Rows)
 			{
-				foreach (Cell l_Cell in m_Rows[m_Rows.Count - 1].CellArray)
-					if (l_Cell != null)
-						l_Cell.Detach();
+				m_Rows[m_Rows.Count - 1].SetColumns(0);
 				m_Rows.RemoveAt(m_Rows.Count - 1);
 			}
 			foreach (RowInfo l_Row in m_Rows)
