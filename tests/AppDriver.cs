@@ -11,8 +11,6 @@ using Multimedia.Midi;
 using P3Tools.Misc;
 using P3Tools.P3;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace P3Tools.Tests
 {
 	public sealed class AppDriver : IDisposable
