@@ -2738,9 +2738,9 @@ namespace P3Tools
 							MessageBox.Show("The filename Reset.SP3 is reserved.","Error",MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 							r = DialogResult.Cancel;
 						}
-						else if (a[a.Length-1].ToLower() == "Reset.sp3".ToLower())
+						else if (a[a.Length-1].ToLower() == "Reset.syx".ToLower())
 						{
-							MessageBox.Show("The filename Reset.SP3 is reserved.","Error",MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+							MessageBox.Show("The filename Reset.SYX is reserved.","Error",MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 							r = DialogResult.Cancel;
 						}
 

@@ -98,7 +98,8 @@ namespace P3Tools.Tests
 			// timebase 1, last step 15, aux A event 2, B controller 7, C controller 16, D event 3, direction 2,
 			// limits note 5 wrap, velocity 10, aux D 15 wrap; no reset; limit behaviours note 1, velocity 2, aux D 3
 			using (AppDriver app = Start("", AppDriver.Config(1), "Kick", Pattern(0, 2, 3, 1, 0x80, 0x1F, 0x81, 0x82, 0x82, 0x07,
-				0x83, 0x10, 0x84, 0x83, 0x85, 0x02, 0x86, 0x85, 0x87, 0x0A, 0x88, 0x8F, 0x89, 0xB9)))
+				0x83, 0x10, 0x84, 0x83, 0x85, 0x02, 0x86, 0x85, 0x87, 0x0A, 0x88, 0x8F, 0x89, 0xB9),
+				"Aux", Pattern(0, 2, 4, 1, 0x81, 0x80, 0x82, 0xB2, 0x83, 0xB4, 0x84, 0x81)))
 			{
 				P3Pattern p = app.Top.P3.GetPhysicalPattern(P3Seq.GetPatternId(0, 2, 3));
 				Type type = typeof(frmEditPatternConfiguration);
@@ -112,7 +113,7 @@ namespace P3Tools.Tests
 					Box(f, "chkAuxB").Checked, Box(f, "chkAuxD").Checked, Box(f, "chkResetOnPatternSelect").Checked, Box(f, "chkAuxDAccDisconnect").Checked,
 					Selected(f, "cboAuxB"))));
 				// the event lanes list auxevents.txt (sorted by name) with the pattern's event chosen
-				Assert.Equal("Channel aftertouch,Gate time,Pitch bend,Program change;2;3", app.Run(() => string.Join(",", F<ComboBox>(f, "cboAuxA").Items.Cast<P3AuxEvent>())
+				Assert.Equal("Channel aftertouch,Gate time,Grab,Note absolute,Note absolute xF,Pitch bend,Program change;2;3", app.Run(() => string.Join(",", F<ComboBox>(f, "cboAuxA").Items.Cast<P3AuxEvent>())
 					+ ";" + ((P3AuxEvent)F<ComboBox>(f, "cboAuxA").SelectedItem).Id + ";" + ((P3AuxEvent)F<ComboBox>(f, "cboAuxD").SelectedItem).Id));
 				app.Run(() =>
 				{
@@ -149,6 +150,11 @@ namespace P3Tools.Tests
 				Press(f, "btnSaveAndTx");
 				Assert.Equal(6, p.Direction);
 				Assert.Contains("COMPLETE", app.Lcd);
+
+				// an unchanged Save keeps each aux event type that the program writes
+				P3Pattern aux = app.Top.P3.GetPhysicalPattern(P3Seq.GetPatternId(0, 2, 4));
+				Press(DoubleClick(app.Top, aux, type), "btnSave");
+				Assert.Equal("80 B2 B4 81", Bytes(aux.DecodedDataBytes, 0x81, 0x82, 0x83, 0x84));
 			}
 		}
 

@@ -94,12 +94,15 @@ namespace P3Tools.Tests
 				Assert.Equal(expected, Memory(app, app.Bottom));
 				Assert.Contains("Verse", app.Run(() => app.Bottom.Grid[17, 0].ToString()));
 
-				// Reset.sp3 is refused as a save name: nothing is written.
-				ar = app.Begin(() => app.Menu("mnuSaveSp3"));
-				app.ChooseFile("sveFileSelect", Path.Combine(app.Dir, "Reset.sp3"));
-				Assert.Equal("Error", app.CloseMessageBox());
-				app.End(ar);
-				Assert.False(File.Exists(Path.Combine(app.Dir, "Reset.sp3")));
+				// Both startup names are refused as save names: nothing is written.
+				foreach (string name in new string[] { "Reset.sp3", "reset.SYX" })
+				{
+					ar = app.Begin(() => app.Menu("mnuSaveSp3"));
+					app.ChooseFile("sveFileSelect", Path.Combine(app.Dir, name));
+					Assert.Equal("Error", app.CloseMessageBox());
+					app.End(ar);
+					Assert.False(File.Exists(Path.Combine(app.Dir, name)));
+				}
 			}
 		}
 
