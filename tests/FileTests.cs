@@ -67,6 +67,19 @@ namespace P3Tools.Tests
 			p_App.End(ar);
 		}
 
+		/// <summary>Both startup names, in any case, are refused by the save menu item: an Error box, and nothing is written.</summary>
+		private static void SaveRefusesStartupNames(AppDriver p_App, string p_Menu)
+		{
+			foreach (string name in new string[] { "reset.SYX", "Reset.sp3" })
+			{
+				IAsyncResult ar = p_App.Begin(() => p_App.Menu(p_Menu));
+				p_App.ChooseFile("sveFileSelect", Path.Combine(p_App.Dir, name));
+				Assert.Equal("Error", p_App.CloseMessageBox());
+				p_App.End(ar);
+				Assert.False(File.Exists(Path.Combine(p_App.Dir, name)));
+			}
+		}
+
 		[Fact]
 		public void Sp3LoadedFromTheGridMenuSavesAndLoadsBackTheSameItemsNamesAndBankNames()
 		{
@@ -94,15 +107,7 @@ namespace P3Tools.Tests
 				Assert.Equal(expected, Memory(app, app.Bottom));
 				Assert.Contains("Verse", app.Run(() => app.Bottom.Grid[17, 0].ToString()));
 
-				// Both startup names are refused as save names: nothing is written.
-				foreach (string name in new string[] { "Reset.sp3", "reset.SYX" })
-				{
-					ar = app.Begin(() => app.Menu("mnuSaveSp3"));
-					app.ChooseFile("sveFileSelect", Path.Combine(app.Dir, name));
-					Assert.Equal("Error", app.CloseMessageBox());
-					app.End(ar);
-					Assert.False(File.Exists(Path.Combine(app.Dir, name)));
-				}
+				SaveRefusesStartupNames(app, "mnuSaveSp3");
 			}
 		}
 
@@ -129,15 +134,7 @@ namespace P3Tools.Tests
 				Assert.Equal(Bytes(AppDriver.BankFTS(4), AppDriver.PartPlaylist(3, 2), AppDriver.Pattern(2, 0, 5, 1)), File.ReadAllBytes(saved));
 				Assert.Contains("COMPLETE", app.Lcd);
 
-				// Both startup names are refused, in any case: nothing is written.
-				foreach (string name in new string[] { "reset.SYX", "Reset.sp3" })
-				{
-					IAsyncResult ar = app.Begin(() => app.Menu("mnuSaveSyx"));
-					app.ChooseFile("sveFileSelect", Path.Combine(app.Dir, name));
-					Assert.Equal("Error", app.CloseMessageBox());
-					app.End(ar);
-					Assert.False(File.Exists(Path.Combine(app.Dir, name)));
-				}
+				SaveRefusesStartupNames(app, "mnuSaveSyx");
 			}
 		}
 
