@@ -108,7 +108,7 @@ namespace P3Tools
 		int m_TxSmooth = 0;
 
 		private Queue m_TxQ = new Queue();
-		private Queue m_RxQ = new Queue();
+		private Queue m_RxQ = Queue.Synchronized(new Queue());
 
 		// Xfer stats
 		int m_StartCount = 0;
@@ -2315,7 +2315,7 @@ namespace P3Tools
 		/// <summary>
 		/// The firmware file is split into SysEx messages, and each one is sent with firmware
 		/// acknowledgement rules. The cancel button is enabled before the ports open, and the ports
-		/// are closed in the same branch once the transfer ends.
+		/// are closed once the transfer ends or the file fails to read.
 		/// </summary>
 		private void FirmwareUpload()
 		{
@@ -2381,6 +2381,8 @@ namespace P3Tools
 			}
 			catch
 			{
+				CloseMidiPorts();
+				DisableCancelButton();
 				MessageBox.Show("There was an error reading the Firmware file.\nEnsure no other applications have this file open.",
 					"Error Reading Firmware", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 			}
@@ -3600,7 +3602,7 @@ namespace P3Tools
 		{
 			try
 			{
-				RxLedOn();
+				BeginInvoke(new MethodInvoker(RxLedOn));
 			}
 			catch
 			{
@@ -3662,8 +3664,8 @@ namespace P3Tools
 
 
 		/// <summary>
-		/// Runs on the MIDI input thread. It only enqueues, and TxAndRx dequeues on the UI thread.
-		/// m_RxQ is a plain Queue with no lock, so the two threads share it unsynchronised.
+		/// Runs on the MIDI input thread. It only enqueues, and TxAndRx dequeues on the UI thread;
+		/// m_RxQ is a synchronised Queue, and the LED is lit on the UI thread.
 		/// Exceptions are swallowed so none can escape onto the driver thread.
 		/// </summary>
 		private void InMidiInputSysExReceived(object sender, SysExEventArgs e)
@@ -3673,7 +3675,7 @@ namespace P3Tools
 
 			try
 			{
-				RxLedOn();
+				BeginInvoke(new MethodInvoker(RxLedOn));
 				m_RxQ.Enqueue(e.Message);
 			}
 			catch

@@ -333,7 +333,7 @@ namespace P3Tools
 					P3DefList.Instance.Remove(s);
 				// The pruned list is saved at once, so the warning does not repeat on the next
 				// load.
-				P3DefList.Instance.WriteDefinitions();
+				WriteDefinitions();
 			}
 			grdDefs.AutoSize();
 			// Set form minimum size to current size
@@ -343,12 +343,18 @@ namespace P3Tools
 
 		private void BtnAddClick(object sender, System.EventArgs e)
 		{
-			AddRow(txtP3Name.Text,cboInDevices.Text, cboOutDevices.Text, true);
+			AddRow(txtP3Name.Text.Trim(),cboInDevices.Text, cboOutDevices.Text, true);
 			// Device indices are stored, not names, so a change in port order at the next start
 			// points a definition at a different port.
-			P3DefList.Instance.Add(txtP3Name.Text, new P3Def(txtP3Name.Text, cboInDevices.SelectedIndex, cboOutDevices.SelectedIndex));
-			P3DefList.Instance.WriteDefinitions();
+			P3DefList.Instance.Add(txtP3Name.Text.Trim(), new P3Def(txtP3Name.Text.Trim(), cboInDevices.SelectedIndex, cboOutDevices.SelectedIndex));
+			WriteDefinitions();
 			SetEnables();
+		}
+
+		private void WriteDefinitions()
+		{
+			if (!P3DefList.Instance.WriteDefinitions())
+				MessageBox.Show ("The P3 definitions could not be saved to the configuration file.", "P3 Tools Error", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 		}
 
 		
@@ -380,7 +386,7 @@ namespace P3Tools
 				P3DefList.Instance.Remove(ri.Cells[0].ToString());
 				grdDefs.Rows.Remove(ri.Index);
 			}
-			P3DefList.Instance.WriteDefinitions();
+			WriteDefinitions();
 			SetEnables();
 		}
 

@@ -1108,7 +1108,7 @@ namespace P3Tools
 			for ( Col = 0; Col < 8; Col++ )
 			{
 				grdMidiChnls[0,Col+1] = new SourceGrid2.Cells.Real.ColumnHeader( (Col+1).ToString(), Header, SourceGrid2.BehaviorModels.ColumnHeader.NoSortNoResizeHeader );
-				grdMidiChnls.Columns[Col].Width = 50;
+				grdMidiChnls.Columns[Col+1].Width = 50;
 			}
 			
 			grdMidiChnls[0,9] = new SourceGrid2.Cells.Real.ColumnHeader( "PGM", Header, SourceGrid2.BehaviorModels.ColumnHeader.NoSortNoResizeHeader );

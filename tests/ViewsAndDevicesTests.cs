@@ -17,11 +17,11 @@ namespace P3Tools.Tests
 				new string[] { "Intro" }, "Kick", AppDriver.Pattern(1, 2, 11, 1), "", AppDriver.BankFTS(3)), p_AppSettings);
 		}
 
-		private static string ConfigValue(string p_Key)
+		private static string ConfigValue(string p_Key, string p_Section = "appSettings")
 		{
 			XmlDocument doc = new XmlDocument();
 			doc.Load(AppDriver.ConfigFile);
-			XmlNode node = doc.SelectSingleNode("//appSettings/add[@key='" + p_Key + "']");
+			XmlNode node = doc.SelectSingleNode("//" + p_Section + "/add[@key='" + p_Key + "']");
 			return node == null ? null : node.Attributes["value"].Value;
 		}
 
@@ -104,12 +104,16 @@ namespace P3Tools.Tests
 		{
 			using (AppDriver app = StartWithKick())
 			{
+				// a Width key in a section before appSettings is not the one written
+				File.WriteAllText(AppDriver.ConfigFile, "<configuration><configSections><section name=\"defaults\" type=\"System.Configuration.NameValueSectionHandler\" />"
+					+ "</configSections><defaults><add key=\"Width\" value=\"1\" /></defaults><appSettings /></configuration>");
 				int width = app.Run(() => app.Part<TrackBar>("trkWidthTop").Value = app.Part<TrackBar>("trkWidthTop").Maximum);
 				app.Run(() => app.Part<Button>("btnExit").PerformClick());
 				for (int i = 0; i < 100 && !app.Form.IsDisposed; i++)
 					System.Threading.Thread.Sleep(50);
 				Assert.True(app.Form.IsDisposed);
 				Assert.Equal(width.ToString(), ConfigValue("Width"));
+				Assert.Equal("1", ConfigValue("Width", "defaults"));
 			}
 		}
 
@@ -169,6 +173,25 @@ namespace P3Tools.Tests
 				app.End(ar);
 				Assert.Equal("0", ConfigValue("NumOfP3s"));
 				Assert.Empty(app.Run(() => Texts(app.Part<ComboBox>("cboP3Top"))));
+
+				// a remove that the config file, held open by another, can't take is reported
+				ar = app.Begin(() => app.Call("DefineP3sDialog"));
+				dlg = AppDriver.WaitForm(typeof(frmDefineP3s));
+				defs = (Grid)part("grdDefs");
+				app.Run(() =>
+				{
+					((ComboBox)part("cboInDevices")).SelectedIndex = ((ComboBox)part("cboOutDevices")).SelectedIndex = 0;
+					part("txtP3Name").Text = "Studio";
+					((Button)part("btnAdd")).PerformClick();
+					AppDriver.ClickNow(defs, defs[1, 1]);
+				});
+				using (new FileStream(AppDriver.ConfigFile, FileMode.Open, FileAccess.Read, FileShare.Read))
+				{
+					app.Begin(() => ((Button)part("btnRemove")).PerformClick());
+					Assert.Equal("P3 Tools Error", app.CloseMessageBox());
+				}
+				app.Run(() => ((Button)part("btnExit")).PerformClick());
+				app.End(ar);
 			}
 		}
 

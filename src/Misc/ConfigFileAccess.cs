@@ -113,7 +113,7 @@ namespace P3Tools.Misc
                 if (node != null)
                 {
                     // ... and retrieve our value
-                    XmlElement xmlElem = (XmlElement)node.SelectSingleNode(p_NodeTagKey.Replace(xmlNode, ""));
+                    XmlElement xmlElem = (XmlElement)node.SelectSingleNode("." + p_NodeTagKey.Replace(xmlNode, ""));
                     // With no matching element, value stays "".
                     if (xmlElem != null)
                         value = xmlElem.GetAttribute("value");
@@ -160,7 +160,7 @@ namespace P3Tools.Misc
 
 
                 // ... and retrieve or create and assign our value
-                XmlElement xmlElem = (XmlElement)node.SelectSingleNode(p_NodeTagKey.Replace(xmlNode, ""));
+                XmlElement xmlElem = (XmlElement)node.SelectSingleNode("." + p_NodeTagKey.Replace(xmlNode, ""));
                 // Otherwise an element is built from the last part, so "add[@key='Port']" appends
                 // <add key="Port" value="..."/> to the parent.
                 if (xmlElem != null)
@@ -184,10 +184,9 @@ namespace P3Tools.Misc
                     // finally assign to parent node
                     node.AppendChild(xmlNewElem);
                 }
-                // SaveDoc skips web configs and ignores write errors, so true means only that the
-                // document was changed in memory.
-                SaveDoc(doc);
-                return true;
+                // SaveDoc skips web configs, so for them true means only that the document was
+                // changed in memory.
+                return SaveDoc(doc);
             }
             catch
             {
@@ -203,16 +202,14 @@ namespace P3Tools.Misc
                 string xmlNode = p_NodeTagKey.Substring(0, p_NodeTagKey.LastIndexOf("//"));
 
                 // select node containing our tag
-                node = doc.SelectSingleNode("//appSettings");
-                // The parent is always appSettings, whatever node part the key names.
+                node = doc.SelectSingleNode(xmlNode);
                 if (node == null) return false;
 
 
                 // ... and remove element
-                node.RemoveChild(node.SelectSingleNode(p_NodeTagKey.Replace(xmlNode, "")));
+                node.RemoveChild(node.SelectSingleNode("." + p_NodeTagKey.Replace(xmlNode, "")));
 
-                SaveDoc(doc);
-                return true;
+                return SaveDoc(doc);
             }
 
 
@@ -225,7 +222,7 @@ namespace P3Tools.Misc
         }
 
         //-------------------------------- Helpers -------------------------------
-        private void SaveDoc(XmlDocument doc)
+        private bool SaveDoc(XmlDocument doc)
         {
             // web.config files are not written
             if (m_ConfigId.ToLower() == "web" || m_ConfigId.ToLower() == "web.config")
@@ -235,17 +232,20 @@ namespace P3Tools.Misc
             {
                 try
                 {
-                    XmlTextWriter w = new System.Xml.XmlTextWriter(m_ConfigFileName, null);
-                    // The whole file is rewritten indented, not just the changed element.
-                    w.Formatting = System.Xml.Formatting.Indented;
-                    doc.WriteTo(w);
-                    w.Flush();
-                    w.Close();
+                    using (XmlTextWriter w = new System.Xml.XmlTextWriter(m_ConfigFileName, null))
+                    {
+                        // The whole file is rewritten indented, not just the changed element.
+                        w.Formatting = System.Xml.Formatting.Indented;
+                        doc.WriteTo(w);
+                        w.Flush();
+                    }
                 }
                 catch
                 {
+                    return false;
                 }
             }
+            return true;
         }
 
         private XmlDocument LoadDoc()
@@ -275,7 +275,9 @@ namespace P3Tools.Misc
                 ret = HttpContext.Current.Server.MapPath("web.config");
             else
             {
-                ret = Utilities.GetExeDirectory() + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".config";
+                Assembly entry = System.Reflection.Assembly.GetEntryAssembly();
+                if (entry != null)
+                    ret = Utilities.GetExeDirectory() + entry.GetName().Name + ".config";
 
                 // this is just in case we are running in a web environment
                 if (!File.Exists(ret)) ret = m_ConfigId + ".config";

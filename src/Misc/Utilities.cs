@@ -195,7 +195,7 @@ namespace P3Tools.Misc
 		public static void AppendTextToFile(bool p_AppendEnabled, string p_FileToAppendTo, string p_StringToAppend)
 		{
 			// are we appending ?
-			if (p_FileToAppendTo!="")
+			if (p_AppendEnabled && p_FileToAppendTo!="")
 			{
 				try
 				{

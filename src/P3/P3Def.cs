@@ -349,15 +349,19 @@ namespace P3Tools.P3
 
 		}
 
-		public void WriteDefinitions()
+		/// <summary>
+		/// False when the count or any entry could not be written to the config file.
+		/// </summary>
+		public bool WriteDefinitions()
 		{
 			ConfigFileAccess cfa = new ConfigFileAccess("exe");
+			bool written = false;
 
 			try
 			{
 				// The count is written first; on reading, only keys 0..count-1 are used, so
 				// leftover keys from a longer list are ignored.
-				cfa.SetValue(cfa.NodeTagKey("appSettings", "add","NumOfP3s"), Count.ToString());
+				written = cfa.SetValue(cfa.NodeTagKey("appSettings", "add","NumOfP3s"), Count.ToString());
 			} 
 			catch
 			{
@@ -373,17 +377,19 @@ namespace P3Tools.P3
 					string ItemName = string.Format("P3Name{0}",ctr);
 					string InName = string.Format("P3In{0}",ctr);
 					string OutName = string.Format("P3Out{0}",ctr);
-					cfa.SetValue(cfa.NodeTagKey("appSettings", "add",ItemName), (string)p3d.Name);
-					cfa.SetValue(cfa.NodeTagKey("appSettings", "add",InName), p3d.InDevice.ToString());
-					cfa.SetValue(cfa.NodeTagKey("appSettings", "add",OutName), p3d.OutDevice.ToString());
+					written &= cfa.SetValue(cfa.NodeTagKey("appSettings", "add",ItemName), (string)p3d.Name);
+					written &= cfa.SetValue(cfa.NodeTagKey("appSettings", "add",InName), p3d.InDevice.ToString());
+					written &= cfa.SetValue(cfa.NodeTagKey("appSettings", "add",OutName), p3d.OutDevice.ToString());
 				}
 				catch
 				{
+					written = false;
 				}
 				// The counter advances even when a write fails, so key numbers stay aligned with
 				// the count.
 				ctr++;
 			}
+			return written;
 		}
 		#endregion
 	}

@@ -258,13 +258,13 @@ namespace P3Tools.P3 {
 
 			set
 			{
-				// The whole byte is written, so bits above the scale are replaced.
+				// Only the low 6 bits are written, so the bits above the scale are kept.
 				byte temp = value;
 
 				if (temp >= ScreenUtilities.Instance.FTSScaleLongNamesDescriptionList.Count)
 					temp = 0;
 
-				DecodedDataBytes[DLOS_FTS_SCALE] = temp;
+				DecodedDataBytes[DLOS_FTS_SCALE] = Utilities.SetValueInByte(DecodedDataBytes[DLOS_FTS_SCALE], Utilities.ByteMask("00111111"), temp);
 			}
 		}
 	}
