@@ -343,10 +343,11 @@ namespace P3Tools
 
 		private void BtnAddClick(object sender, System.EventArgs e)
 		{
-			AddRow(txtP3Name.Text.Trim(),cboInDevices.Text, cboOutDevices.Text, true);
+			string name = txtP3Name.Text.Trim();
+			AddRow(name,cboInDevices.Text, cboOutDevices.Text, true);
 			// Device indices are stored, not names, so a change in port order at the next start
 			// points a definition at a different port.
-			P3DefList.Instance.Add(txtP3Name.Text.Trim(), new P3Def(txtP3Name.Text.Trim(), cboInDevices.SelectedIndex, cboOutDevices.SelectedIndex));
+			P3DefList.Instance.Add(name, new P3Def(name, cboInDevices.SelectedIndex, cboOutDevices.SelectedIndex));
 			WriteDefinitions();
 			SetEnables();
 		}
