@@ -174,10 +174,10 @@ namespace P3Tools.P3 {
 		public sbyte Transpose
 		{
 			// Seven-bit two's complement: stored 0x40-0x7F reads as -64 to -1. For example, 0x7D
-			// reads -3.
+			// reads -3. Bit 7 is not read, so the value stays in -64 to 63.
 			get
 			{
-				int tmp = (int) (DecodedDataBytes[DLOS_PART_TRANSPOSE]);
+				int tmp = (int) (DecodedDataBytes[DLOS_PART_TRANSPOSE] & 0x7f);
 
 				if (tmp > 63)
 					tmp |= 0x80;
